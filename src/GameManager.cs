@@ -432,7 +432,7 @@ public class GameManager : MonoBehaviour
 
                 if (ambientColorOn)
                 {
-                    RenderSettings.ambientLight = ambientOff;
+                    RenderSettings.ambientLight = ambientOn;
                 }
                 else
                 {
@@ -605,8 +605,8 @@ public class GameManager : MonoBehaviour
         {
             male = false;
         }
-        // Only the eight names below do anything. Any other piece name is counted as active but
-        // gets no colour or flag.
+        // The eight names below are those of NpcManager.unactivePieces. Any other piece name would
+        // be counted as active but get no colour or flag.
         switch (pieceName)
         {
             case "Hair":

@@ -20,7 +20,7 @@ public class NpcManager : MonoBehaviour
         Female
     }
     [Space(10)]
-    public List<string> unactivePieces = new List<string> { "Hair", "Glasses", "Face", "Neck", "Pin", "Wrist", "Belt", "ShoesColor" };
+    public List<string> unactivePieces = new List<string> { "Hair", "Glasses", "Face", "Neck", "Pin", "Wrist", "Belt", "Shoes" };
     public List<string> activePieces;
 
     //Choose hair color
