@@ -141,11 +141,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class SpaceAttribute : PropertyAttribute
     {
-        public readonly float height;
-
         public SpaceAttribute(float height)
         {
-            this.height = height;
         }
     }
 
@@ -162,13 +159,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class ColorUsageAttribute : PropertyAttribute
     {
-        public readonly bool showAlpha;
-        public readonly bool hdr;
-
         public ColorUsageAttribute(bool showAlpha, bool hdr)
         {
-            this.showAlpha = showAlpha;
-            this.hdr = hdr;
         }
     }
 }

@@ -99,14 +99,9 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
-        Return,
         Escape,
         Space,
-        F1,
-        F2,
-        F3,
-        F4
+        F3
     }
 
     public static class Input

@@ -52,10 +52,9 @@ static class Play
         return worn.activeSelf ? worn.GetComponent<MeshRenderer>().sharedMaterial : null;
     }
 
-    // The guest has the piece, records its colour and shows its material.
+    // The guest records the piece's colour and shows its material.
     public static void AssertWears(NpcManager npc, string piece, Material material)
     {
-        Assert.True((bool)Field(npc, "has" + piece), piece);
         Assert.Equal(material.name, Field(npc, piece.ToLower() + "Color").ToString());
         Assert.Same(material, Worn(npc, piece));
     }

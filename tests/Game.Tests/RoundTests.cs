@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Audio;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class RoundTests
@@ -29,6 +30,7 @@ public class RoundTests
             {
                 Material worn = Play.Worn(guest, piece);
                 Assert.Contains(worn, game.colorMaterials);
+                Assert.True((bool)Play.Field(guest, "has" + piece), piece);
                 Play.AssertWears(guest, piece, worn);
             }
             shoes |= guest.activePieces.Contains("Shoes");
@@ -165,5 +167,183 @@ public class RoundTests
         Assert.Equal(GameManager.GameMode.Calm, game.gameMode);
         Play.Seconds(1);
         Assert.Equal(game.ambientOn, RenderSettings.ambientLight);
+    }
+
+    [Fact]
+    public void DetectionDrainsInCalmRisesWhenStillInLoudAndEndsTheGameAtFifty()
+    {
+        GameManager game = Play.Party(1);
+        PlayerController player = PlayerController.Instance;
+        Play.Seconds(1);
+        game.detection = 30;
+        Play.Seconds(1);
+        Assert.Equal(28.5, game.detection, 2);
+        Assert.Equal(game.detection, game.detectionBar.value);
+
+        Play.Seconds(8.2f);
+        Assert.Equal(GameManager.GameMode.Loud, game.gameMode);
+        game.detection = 10;
+        Play.Seconds(1);
+        Assert.Equal(15, game.detection, 2);
+        player.isDancing = true;
+        Play.Seconds(1);
+        Assert.Equal(7, game.detection, 2);
+        player.isDancing = false;
+        game.gameStarted = false;
+        Play.Seconds(1);
+        Assert.Equal(7, game.detection, 2);
+
+        game.gameStarted = true;
+        game.detection = 49.9f;
+        Play.Seconds(0.1f);
+        Assert.Equal(GameManager.GameMode.Over, game.gameMode);
+    }
+
+    [Fact]
+    public void LoudKillsMarkTargetsInOrderAndTheFourthEndsTheGame()
+    {
+        GameManager game = Play.Party(1);
+        PlayerController.Instance.isDancing = true;
+        Play.Seconds(10.2f);
+        Assert.Equal(GameManager.GameMode.Loud, game.gameMode);
+
+        game.KillNpc(game.vipList[0]);
+        Assert.False(game.vipList[0].GetComponent<Animator>().enabled);
+        Assert.Same(game.targetKilled, game.target1_ui.sprite);
+        Assert.False(game.target1_ui.transform.GetChild(0).gameObject.activeSelf);
+        Assert.True(game.target1Killed);
+
+        game.KillNpc(game.peopleList[0]);
+        Assert.Same(game.targetKilled, game.target2_ui.sprite);
+        Assert.False(game.target2Killed);
+        Assert.Equal(1, game.targetsKilled);
+        Assert.False(game.exitLogo_ui.activeSelf);
+
+        game.KillNpc(game.vipList[2]);
+        Assert.Same(game.targetKilled, game.target3_ui.sprite);
+        Assert.True(game.target3Killed);
+        Assert.Equal(2, game.targetsKilled);
+        Assert.True(game.exitLogo_ui.activeSelf);
+        Assert.True(game.canEnd);
+        Assert.Equal(GameManager.GameMode.Loud, game.gameMode);
+
+        game.KillNpc(game.peopleList[1]);
+        Assert.Equal(4, game.peopleKilled);
+        Assert.Equal(GameManager.GameMode.Over, game.gameMode);
+    }
+
+    [Fact]
+    public void CalmKillOfATargetEndsTheGameWithoutCountingIt()
+    {
+        GameManager game = Play.Party(1);
+        Play.Seconds(2);
+
+        game.KillNpc(game.vipList[0]);
+        Assert.Same(game.targetKilled, game.target1_ui.sprite);
+        Assert.False(game.target1Killed);
+        Assert.Equal(0, game.targetsKilled);
+        Assert.Equal(GameManager.GameMode.Over, game.gameMode);
+    }
+
+    [Fact]
+    public void GameOverTurnsTheCrowdFadesOutAndAsksForSceneOne()
+    {
+        GameManager game = Play.Party(1);
+        AudioManager audio = AudioManager.Instance;
+        Play.Seconds(2);
+        NpcManager killed = game.peopleList[0].GetComponent<NpcManager>();
+        List<NpcManager> others = Play.Guests(game);
+        others.Remove(killed);
+
+        game.KillNpc(killed.gameObject);
+        Assert.Equal(GameManager.GameMode.Over, game.gameMode);
+        Assert.False(game.lightFlash);
+        Assert.Equal(game.ambientOn, RenderSettings.ambientLight);
+        Assert.Equal(game.overColor, game.fill.color);
+        Assert.Same(game.eyeOpen, game.eyeImage.sprite);
+        Assert.Same(audio.MuteAll, AudioMixerSnapshot.current);
+        Assert.Contains(audio.discStop, audio.sfxSource.played);
+        Assert.All(others, g => Assert.Equal("Facing", g.GetComponent<Animator>().state));
+        Assert.NotEqual("Facing", killed.GetComponent<Animator>().state);
+
+        Play.Seconds(2.1f);
+        Assert.All(others, g => Assert.True(g.followPlayer));
+        Assert.False(killed.followPlayer);
+        Assert.Equal(GameManager.GameMode.Over, game.gameMode);
+
+        Play.Seconds(2);
+        Assert.True(game.fade.color.a >= 1);
+        Assert.False(game.gameOverText.activeSelf);
+        Play.Seconds(2);
+        Assert.True(game.gameOverText.activeSelf);
+        Assert.Equal(-1, SceneManager.requestedScene);
+        Play.Seconds(2);
+        Assert.Equal(1, SceneManager.requestedScene);
+    }
+
+    [Fact]
+    public void ExitStopsTheClockShowsResultsAndAKeyAsksForSceneZero()
+    {
+        GameManager game = Play.Party(1);
+        PlayerController player = PlayerController.Instance;
+        player.isDancing = true;
+        Play.Seconds(10.2f);
+        foreach (GameObject vip in new List<GameObject>(game.vipList))
+        {
+            game.KillNpc(vip);
+        }
+        Assert.True(game.canEnd);
+
+        game.GameExit();
+        float time = game.timeValue;
+        Assert.False(player.canLook || player.canMove || player.canCrouch || player.canZoom);
+        Assert.True(game.exitResultObj.activeSelf);
+        Assert.Equal("00:08", game.timeText.text);
+        Assert.Equal("3/3", game.targetsText.text);
+        Assert.Equal("S+", game.ratingText.text);
+
+        Engine.PressKey(KeyCode.Space);
+        Play.Seconds(3);
+        Assert.Equal(time, game.timeValue);
+        Assert.Equal(-1, SceneManager.requestedScene);
+        Engine.PressKey(KeyCode.Space);
+        Engine.Frame(1f / 30);
+        Assert.Equal(0, SceneManager.requestedScene);
+    }
+
+    [Theory]
+    [InlineData(0, 59.9f, "00:59", "F")]
+    [InlineData(1, 125.7f, "02:05", "C")]
+    [InlineData(2, 3725f, "01:02:05", "B")]
+    [InlineData(3, 179.9f, "02:59", "S+")]
+    [InlineData(3, 299.9f, "04:59", "S")]
+    [InlineData(3, 300f, "05:00", "A")]
+    public void RatingAndTimeText(int targets, float time, string text, string rating)
+    {
+        GameManager game = Play.Party(1);
+        game.targetsKilled = targets;
+        game.timeValue = time;
+
+        game.GameExit();
+        Assert.Equal(text, game.timeText.text);
+        Assert.Equal(targets + "/3", game.targetsText.text);
+        Assert.Equal(rating, game.ratingText.text);
+    }
+
+    [Fact]
+    public void EscapeAsksToQuitInGameManagerAndInSceneScript()
+    {
+        GameManager game = Play.Party(1);
+        Party.sceneScript.enabled = false;
+        Engine.PressKey(KeyCode.Escape);
+        Engine.Frame(1f / 30);
+        Assert.True(Application.quitRequested);
+
+        Application.quitRequested = false;
+        game.enabled = false;
+        Party.sceneScript.enabled = true;
+        Engine.PressKey(KeyCode.Escape);
+        Engine.Frame(1f / 30);
+        Assert.True(Application.quitRequested);
     }
 }
