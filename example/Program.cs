@@ -85,7 +85,7 @@ public static class Program
         }
     }
 
-    static Image Photo(GameManager game, int n, string layer)
+    public static Image Photo(GameManager game, int n, string layer)
     {
         return (Image)typeof(GameManager).GetField("photo_" + n + "_" + layer).GetValue(game);
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // Drives the party scene as the engine would.
@@ -71,11 +70,6 @@ static class Play
             case "Cyan": return Color.cyan;
             default: return game.colorViolet;
         }
-    }
-
-    public static Image Photo(GameManager game, int n, string layer)
-    {
-        return (Image)Field(game, "photo_" + n + "_" + layer);
     }
 
     public static object Field(object owner, string name)

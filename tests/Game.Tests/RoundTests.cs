@@ -43,12 +43,12 @@ public class RoundTests
         {
             NpcManager vip = game.vipList[n - 1].GetComponent<NpcManager>();
             genders.Add(vip.gender);
-            Assert.StartsWith("photo_" + vip.gender + "_Sil", Play.Photo(game, n, "Silhouette").sprite.name);
+            Assert.StartsWith("photo_" + vip.gender + "_Sil", Program.Photo(game, n, "Silhouette").sprite.name);
             foreach (string layer in layers)
             {
-                Assert.Equal("photo_" + vip.gender + "_" + layer, Play.Photo(game, n, layer).sprite.name);
+                Assert.Equal("photo_" + vip.gender + "_" + layer, Program.Photo(game, n, layer).sprite.name);
                 Color expected = vip.activePieces.Contains(layer) ? Play.Colour(game, Play.Worn(vip, layer).name) : Color.clear;
-                Assert.Equal(expected, Play.Photo(game, n, layer).color);
+                Assert.Equal(expected, Program.Photo(game, n, layer).color);
             }
         }
         Assert.Contains(NpcManager.Gender.Male, genders);
