@@ -124,7 +124,7 @@ public static class Party
         game.ambientOn = RenderSettings.ambientLight;
         game.ambientOff = new Color(0.05f, 0.05f, 0.1f, 1);
         game.calmTimer = 10;
-        game.loudTimer = 10;
+        game.loudTimer = 15;
         game.lightTimer = 0.5f;
         game.gameStarted = true;
     }

@@ -115,7 +115,7 @@ public class RoundTests
         Assert.All(Play.Guests(game), g => Assert.StartsWith("Dance_", g.GetComponent<Animator>().state));
 
         PlayerController.Instance.inBathroom = true;
-        Play.Seconds(10.1f);
+        Play.Seconds(15.1f);
         Assert.Equal(GameManager.GameMode.Calm, game.gameMode);
         Assert.Same(game.eyeOpen, game.eyeImage.sprite);
         Assert.Same(audio.ChillBathroom, AudioMixerSnapshot.current);
@@ -126,7 +126,7 @@ public class RoundTests
         Play.Seconds(10.1f);
         Assert.Same(audio.LoudBathroom, AudioMixerSnapshot.current);
         PlayerController.Instance.inBathroom = false;
-        Play.Seconds(10.1f);
+        Play.Seconds(15.1f);
         Assert.Same(audio.Chill, AudioMixerSnapshot.current);
     }
 
@@ -163,7 +163,7 @@ public class RoundTests
             Assert.InRange(frames[i] - frames[i - 1], 15, 17);
         }
 
-        Play.Seconds(10);
+        Play.Seconds(12);
         Assert.Equal(GameManager.GameMode.Calm, game.gameMode);
         Play.Seconds(1);
         Assert.Equal(game.ambientOn, RenderSettings.ambientLight);
@@ -193,10 +193,16 @@ public class RoundTests
         Play.Seconds(1);
         Assert.Equal(7, game.detection, 2);
 
-        game.gameStarted = true;
-        game.detection = 49.9f;
-        Play.Seconds(0.1f);
+        // Standing still from an empty bar: caught 10 s into the first loud phase, before it ends
+        game = Play.Party(1);
+        Play.Seconds(19.7f);
+        Assert.Equal(GameManager.GameMode.Loud, game.gameMode);
+        Play.Seconds(0.6f);
         Assert.Equal(GameManager.GameMode.Over, game.gameMode);
+        Play.Seconds(5.5f);
+        Assert.Equal(GameManager.GameMode.Over, game.gameMode);
+        Assert.Same(AudioManager.Instance.MuteAll, AudioMixerSnapshot.current);
+        Assert.All(Play.Guests(game), g => Assert.Equal("Facing", g.GetComponent<Animator>().state));
     }
 
     [Fact]
