@@ -11,7 +11,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Program
 {
-    static readonly string[] layers = { "Hair", "Glasses", "Face", "Neck", "Pin", "Wrist", "Belt", "Shoes" };
+    public static readonly string[] layers = { "Hair", "Glasses", "Face", "Neck", "Pin", "Wrist", "Belt", "Shoes" };
 
     public static void Main(string[] args)
     {
@@ -90,7 +90,7 @@ public static class Program
         return (Image)typeof(GameManager).GetField("photo_" + n + "_" + layer).GetValue(game);
     }
 
-    static string ColourName(GameManager game, Color colour)
+    public static string ColourName(GameManager game, Color colour)
     {
         Color[] colours = { Color.red, Color.green, Color.blue, game.colorOrange, Color.yellow, Color.cyan, game.colorViolet };
         string[] names = { "red", "green", "blue", "orange", "yellow", "cyan", "violet" };

@@ -58,20 +58,6 @@ static class Play
         Assert.Same(material, Worn(npc, piece));
     }
 
-    public static Color Colour(GameManager game, string name)
-    {
-        switch (name)
-        {
-            case "Red": return Color.red;
-            case "Green": return Color.green;
-            case "Blue": return Color.blue;
-            case "Orange": return game.colorOrange;
-            case "Yellow": return Color.yellow;
-            case "Cyan": return Color.cyan;
-            default: return game.colorViolet;
-        }
-    }
-
     public static object Field(object owner, string name)
     {
         return owner.GetType().GetField(name).GetValue(owner);

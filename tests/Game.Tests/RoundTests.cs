@@ -2,12 +2,11 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 public class RoundTests
 {
-    static readonly string[] layers = { "Hair", "Glasses", "Face", "Neck", "Pin", "Wrist", "Belt", "Shoes" };
-
     [Fact]
     public void SetupKeepsActiveSpawnsAndDressesGuestsAndPhotos()
     {
@@ -44,11 +43,18 @@ public class RoundTests
             NpcManager vip = game.vipList[n - 1].GetComponent<NpcManager>();
             genders.Add(vip.gender);
             Assert.StartsWith("photo_" + vip.gender + "_Sil", Program.Photo(game, n, "Silhouette").sprite.name);
-            foreach (string layer in layers)
+            foreach (string layer in Program.layers)
             {
-                Assert.Equal("photo_" + vip.gender + "_" + layer, Program.Photo(game, n, layer).sprite.name);
-                Color expected = vip.activePieces.Contains(layer) ? Play.Colour(game, Play.Worn(vip, layer).name) : Color.clear;
-                Assert.Equal(expected, Program.Photo(game, n, layer).color);
+                Image photo = Program.Photo(game, n, layer);
+                Assert.Equal("photo_" + vip.gender + "_" + layer, photo.sprite.name);
+                if (vip.activePieces.Contains(layer))
+                {
+                    Assert.Equal(Play.Worn(vip, layer).name.ToLower(), Program.ColourName(game, photo.color));
+                }
+                else
+                {
+                    Assert.Equal(Color.clear, photo.color);
+                }
             }
         }
         Assert.Contains(NpcManager.Gender.Male, genders);
