@@ -14,8 +14,8 @@ public class FloorAnimation : MonoBehaviour
         // unchanged.
         floor = this.gameObject.GetComponent<Renderer>().material;
 
-        // Started by name, so renaming SetGuard silently stops the animation.
-        StartCoroutine("SetGuard");
+        // Started by name, so renaming AnimateFloor silently stops the animation.
+        StartCoroutine("AnimateFloor");
     }
 
     // Update is called once per frame
@@ -24,7 +24,7 @@ public class FloorAnimation : MonoBehaviour
         
     }
 
-    IEnumerator SetGuard()
+    IEnumerator AnimateFloor()
     {
         // Six steps per cycle, each applied after waiting speed seconds, so at 0.5 a cycle lasts 3
         // seconds and nothing changes for the first 0.5.
